@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PackParametrs : MonoBehaviour 
+{
+
+	void Start () 
+	{
+		
+	}
+	
+	void Update () 
+	{
+		
+	}
+}
