@@ -114,8 +114,7 @@ public class ChangeLevel : MonoBehaviour {
 
 	/// <summary>
 	/// Loads a Resources text asset named after the pack and keeps one level string per line, in
-	/// file order. Splitting is only on "\r\n", so a file with bare "\n" line ends comes in as a
-	/// single entry. Empty lines are dropped.
+	/// file order. Lines may end in "\r\n" or a bare "\n". Empty lines are dropped.
 	/// </summary>
 	public void SortLevels(string PackName)
 	{
@@ -124,7 +123,7 @@ public class ChangeLevel : MonoBehaviour {
 
 		TextAsset txt = Resources.Load(PackName) as TextAsset;
 
-		string[] txtMassive = txt.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] txtMassive = txt.text.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		foreach (string level in txtMassive)
 		{
