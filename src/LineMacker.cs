@@ -206,7 +206,8 @@ public class LineMacker : MonoBehaviour {
 				Block diagBl = kvp.Value;
 				if (diagBl.Dictin_BesidesBlocks.ContainsValue (_block)
 					&& diagBl.block.tag != "Point" 
-					&& diagBl.NumberOfColor == 0) {
+					&& diagBl.NumberOfColor == 0
+					&& !diagBl.LockedZone) {
 					_blockClass = diagBl;
 					curZonePosition = new Vector3 (_blockClass.block.transform.position.x, _blockClass.block.transform.position.y + 5.1f, _blockClass.block.transform.position.z); 
 					PositionLineMacker (_blockClass, lastBlock);
