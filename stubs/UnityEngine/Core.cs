@@ -68,7 +68,7 @@ public class Object {
 	static void CopyFields(Component from, Component to, Dictionary<object, object> map) {
 		for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsNotSerialized && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
+				if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
 	}
 
 	static object Remap(object value, Dictionary<object, object> map) {
