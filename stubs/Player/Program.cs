@@ -42,7 +42,6 @@ public static class Player {
 			if (Application.QuitRequested) Console.WriteLine("quit");
 			else Show(scene);
 		}
-		PlayerPrefs.Save();
 	}
 
 	public static void Command(Scene scene, string line) {
