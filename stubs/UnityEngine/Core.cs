@@ -96,7 +96,7 @@ public class Object {
 		}
 	}
 
-	static void MarkDestroyed(GameObject go) {
+	internal static void MarkDestroyed(GameObject go) {
 		go.destroyed = true;
 		foreach (Component c in go.components) c.destroyed = true;
 		foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
@@ -379,7 +379,7 @@ public static class Engine {
 
 	/// <summary>Empties the scene and puts time, input, random numbers, resources and PlayerPrefs back.</summary>
 	public static void Reset() {
-		foreach (GameObject go in objects.ToList()) { go.transform.Detach(); go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+		foreach (GameObject root in objects.Where(g => g.transform.parent == null).ToList()) Object.MarkDestroyed(root);
 		objects.Clear();
 		Loading = true;
 		Time.frame = 0;
