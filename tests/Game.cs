@@ -56,5 +56,8 @@ static class Game {
 		return scene;
 	}
 
+	/// <summary>Saved progress of the first levels of a pack, 3 stars each.</summary>
+	public static string ThreeStars(int levels) => string.Concat(Enumerable.Range(1, levels).Select(n => n + ",3:"));
+
 	public static string Grid() => string.Join("/", Enumerable.Range(0, 5).Select(r => string.Concat(Enumerable.Range(r * 5, 5).Select(Player.Cell))));
 }

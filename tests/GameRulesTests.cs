@@ -78,10 +78,13 @@ public class GameRulesTests {
 
 	[Fact]
 	public void NextLevelStopsAtAPageLockedByStars() {
-		Scene scene = Game.Start(() => PlayerPrefs.SetString("Easy_Pack", string.Join("", Enumerable.Range(1, 15).Select(i => i + ",3:"))));
-		Game.Run(scene, "MenuCore.OpenPacksMenu", "MenuCore.ChangePackLevels 0");
+		Scene scene = Game.Level(0, 30);
+		Game.Run(scene, "MenuCore.AroowButtonChangeLevel 1");
+		Assert.Equal(30, Menu.curLvlNumber);
+		scene = Game.Level(0, 30, () => PlayerPrefs.SetString("Easy_Pack", Game.ThreeStars(15)));
+		Game.Run(scene, "MenuCore.AroowButtonChangeLevel 1");
+		Assert.Equal(31, Menu.curLvlNumber);
 		Assert.Equal("45", Menu.CurStarsInPack\u0430ge.text);
-		Assert.False(Menu.ConditionForNextLeve(31));
 		Assert.True(Menu.ConditionForNextLeve(61));
 		Assert.True(Menu.ConditionForNextLeve(91));
 		Assert.Equal("45/120", ChangeLevel.changeLeveL.LockedLevelsImg[1].NeedStars.text);

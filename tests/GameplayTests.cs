@@ -119,8 +119,9 @@ public class GameplayTests {
 		Assert.Equal(0f, rig.localPosition.x);
 		Game.Run(scene, "MenuCore.AroowButtonChangeLevel -1", "MenuCore.AroowButtonChangeLevel -1");
 		Assert.Equal(1, Menu.curLvlNumber);
-		Game.Run(scene, "MenuCore.AroowButtonChangeLevel 1", "MenuCore.AroowButtonChangeLevel 1", "MenuCore.AroowButtonChangeLevel 1");
-		Assert.Equal(3, Menu.curLvlNumber);
+		scene = Game.Level(0, 120, () => PlayerPrefs.SetString("Easy_Pack", Game.ThreeStars(70)));
+		Game.Run(scene, "MenuCore.AroowButtonChangeLevel 1");
+		Assert.Equal(120, Menu.curLvlNumber);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +46,22 @@ public class LevelInstTests {
 		Assert.False(level.AddOrNot(slope, flat, 4));
 		Assert.False(level.AddOrNot(flat, slope, 2));
 		Assert.True(level.AddOrNot(slope, slope270, 2));
+	}
+
+	[Fact]
+	public void EveryLevelOfEveryPackBuildsWithItsDotsInPairs() {
+		Game.Level(0, 1);
+		foreach (GameObject pack in MenuCore._Menu_core.ListPack) {
+			ChangeLevel.changeLeveL.SortLevels(pack.name);
+			Assert.Equal(120, test._test.LevelList5x5.Count);
+			for (int n = 1; n <= 120; n++) {
+				test._test.RemoveZones(true);
+				test._test._levelInts.LvlNumber = n;
+				test._test._levelInts._lvlInstantiate(true);
+				Assert.Equal("Level " + n, test._test.go_LvlNumber.text);
+				var dots = test._test.Dictin_Blocks.Values.Where(b => b.block.tag == "Point" && !b.ImWhitePoint).GroupBy(b => b.NumberOfColor);
+				Assert.True(dots.All(colour => colour.Count() == 2), pack.name + " level " + n + ": dots not in pairs");
+			}
+		}
 	}
 }

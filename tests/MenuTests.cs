@@ -82,7 +82,7 @@ public class MenuTests {
 		Assert.Same(Menu.ButtonComplete, scene.LevelButtons[2].im_Script.sprite);
 		Assert.Equal("5", Menu.CurStarsInPack\u0430ge.text);
 		Assert.Equal("5/45", levels.LockedLevelsImg[0].NeedStars.text);
-		Assert.Equal(3, test._test.LevelList5x5.Count);
+		Assert.Equal(120, test._test.LevelList5x5.Count);
 
 		int Page() => levels.ListActiveImage.FindIndex(g => g.activeSelf);
 		Game.Run(scene, "ChangeLevel.SlideLevels 1", "ChangeLevel.SlideLevels 1");

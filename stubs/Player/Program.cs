@@ -80,10 +80,12 @@ public static class Player {
 		method.Invoke(target, values);
 	}
 
-	/// <summary>Presses level button N: its ButtonSize gets the pointer down and up, then the level loads and gameplay opens.</summary>
+	/// <summary>Presses level button N, unless its page's star-lock window covers it: its ButtonSize gets the pointer down and up, then the level loads and gameplay opens.</summary>
 	static void PressLevel(Scene scene, int number) {
 		if (!scene.Levels.activeInHierarchy) throw new ArgumentException("the level buttons are not on screen");
 		LvlButton button = scene.LevelButtons[number - 1];
+		ParamLockedMoreStars locked = button.GetComponentInParent<ParamLockedMoreStars>();
+		if (locked != null && locked.CurLockedWindow.activeSelf) throw new ArgumentException("level " + number + " is under its page's locked window");
 		ButtonSize size = button.GetComponent<ButtonSize>();
 		size.OnPointerDown(new PointerEventData());
 		Engine.Frame();
