@@ -129,6 +129,11 @@ public class GoogleAdMobManager : MonoBehaviour
 
 	public void BannerDestrouy() 
 	{
+		if(banner1 == null)
+		{
+			return;
+		}
+
 		SA_Singleton<AndroidAdMobController>.Instance.DestroyBanner (banner1.id);
 		banner1 = null;
 	}
@@ -154,6 +159,7 @@ public class GoogleAdMobManager : MonoBehaviour
 			BannerShow ();
 		}
 		IsInterstisialsAdOpen = false;
+		IsInterstisialsAdReady = false;
 		SA_Singleton<AndroidAdMobController>.Instance.LoadInterstitialAd();
 	}
 	 

@@ -238,7 +238,7 @@ public class LineMacker : MonoBehaviour {
 		public Quaternion BungeeDescentQuaternion()
 		{
 			int NumberPrefabs = 0;
-			int angleZ = (int)(_blockClass.block.transform.localEulerAngles.z);
+			int angleZ = Mathf.RoundToInt(_blockClass.block.transform.localEulerAngles.z);
 			if (angleZ == 0) {
 				if (DirectionParticleLines == 1)
 				{
@@ -713,7 +713,7 @@ public class LineMacker : MonoBehaviour {
 	//ПЕРЕКЛЮЧАТЕЛЬ ФУНКЦИЙ
 	    public int SearchCondition ()
 	    {
-		    if (_blockClass.LockedZone) {
+		    if (_blockClass.LockedZone || (LineFinished () && !curColorPoint._DictinBlocks.ContainsValue (_blockClass))) {
 			    return (int)NameFunctions.NothingTooDoo;
 		    }
 		    if (_blockClass.block.tag == "Point") {
@@ -778,7 +778,7 @@ public class LineMacker : MonoBehaviour {
 
 	    public void ParametrForStartWroteLines ()
 	    {
-		    if (curNumberLine == 0) {
+		    if (curNumberLine == 0 || startLine == false) {
 			    curNumberLine = _blockClass.NumberOfColor;
 		    }
 		    if (_blockClass.NumberOfColor == 0 || _blockClass.LockedZone == true) {

@@ -40,6 +40,7 @@ public class PointScript : MonoBehaviour {
 
 	public void StartPointAnim ()
 	{
+		StopCoroutine ("pointAnim");
 		StopCoroutine ("pointEffect");
 		MenuCore._Menu_core._audio.PointClickSound ();
 		StartCoroutine ("pointAnim");

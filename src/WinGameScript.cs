@@ -27,7 +27,7 @@ public class WinGameScript : MonoBehaviour {
     /// </summary>
     static List<Vector3> ListStatickVector = new List<Vector3>();
 
-    private bool initialiListStatic = true;
+    private static bool initialiListStatic = true;
 
     void OnEnable()
     {

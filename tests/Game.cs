@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,7 +13,6 @@ static class Game {
 		Engine.Reset();
 		prefs?.Invoke();
 		MenuCore.curActiveMenu = MenuCore.ActivateMenu.StartMenu;
-		((List<Vector3>)Static(typeof(WinGameScript), "ListStatickVector")).Clear();
 		SetStatic(typeof(GoogleBillingManager), "ListnersAdded", false);
 		SetStatic(typeof(GoogleBillingManager), "_isInited", false);
 		AndroidInAppPurchaseManager.ActionProductPurchased = null;

@@ -18,6 +18,10 @@ public class GameplayTests {
 		Game.Run(scene, "drag 5 11");
 		Assert.Equal("1...1/2b..2/3b..3", Game.Grid().Substring(0, 17));
 		Assert.Equal("12%", Menu.percentText.text);
+
+		scene = Game.Level(0, 2);
+		Game.Run(scene, "drag 11 16 15 20 21 22 23 24", "drag 0 5 10 15");
+		Assert.Equal("1..../a..../12.../bb.../bbbb2", Game.Grid());
 	}
 
 	[Fact]
@@ -42,6 +46,11 @@ public class GameplayTests {
 		Assert.Equal("1", turned.PointScript.Mylabel.GetComponent<TextMesh>().text);
 		Assert.True(white.PointScript.Mylabel == null);
 		Assert.Same(test._test.class_changeColorPoints.ListMaterials[0], white.render.material);
+		Game.Run(scene, "drag 19 18 17 16 15 20");
+		Assert.Equal("1aaa1/2...2/3...3/4ddd4/o....", Game.Grid());
+
+		Game.Run(scene, "MenuCore.RestartLevel", "drag 5 6 7 8 9", "drag 0 1 2 3 4 8 13 12");
+		Assert.Equal("1aaa1/2bbb2/3.bb3/4...4/o....", Game.Grid());
 	}
 
 	[Fact]
@@ -89,6 +98,11 @@ public class GameplayTests {
 
 		Game.Run(scene, "WinGameScript.MyEnable");
 		Assert.False(win.CurWindowTr.gameObject.activeSelf);
+
+		scene = Game.Level(0, 2);
+		Game.Run(scene, "drag 0 5 10", "drag 11 16 21 22 23 24");
+		Assert.True(Menu.wingameScript.CurWindowTr.gameObject.activeSelf);
+		Assert.Equal(0f, Menu.wingameScript.ListButtons[1].localPosition.x);
 	}
 
 	[Fact]

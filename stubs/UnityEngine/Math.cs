@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Unity engine's value types: vectors, quaternions (Unity's conventions: Euler
  * applies z, then x, then y; left-handed, y up), matrices, colours, rectangles, bounds, rays,
- * animation curves, random numbers and time. Only the members the game and the player call.
+ * animation curves, random numbers, rounding and time. Only the members the game and the player call.
  */
 using System;
 
@@ -193,6 +193,10 @@ public static class Random {
 	/// <summary>The max is excluded.</summary>
 	public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 	public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+}
+
+public static class Mathf {
+	public static int RoundToInt(float f) => (int)Math.Round(f);
 }
 
 public static class Time {
