@@ -27,7 +27,7 @@ public class LevelInst {
 
         string pathForPlatform = "Level/LVL_" + _PlatformNumber;
         GameObject Platform = Resources.Load(pathForPlatform) as GameObject;
-        test._test._platform = GameObject.Instantiate(Platform, new Vector3(Platform.transform.position.x, Platform.transform.position.y - 0.2f, Platform.transform.position.z), Platform.transform.localRotation) as GameObject;
+        test._test._platform = GameObject.Instantiate(Platform, new Vector3(Platform.transform.position.x, Platform.transform.position.y - 0.2f, Platform.transform.position.z), Platform.transform.localRotation);
 
         foreach(Transform curPlatformZone in test._test._platform.GetComponentsInChildren<Transform>()) {
             Block tmp_bl = new Block();
@@ -290,7 +290,7 @@ public class LevelInst {
         GameObject _LabelIcon = MenuCore._Menu_core.ListLabeleOnOff[0];
 
         if (_LabelIcon.activeSelf) {
-            GameObject _curGo1 = GameObject.Instantiate(_curGObj, _curGObj.transform.localPosition, _curGObj.transform.localRotation) as GameObject;
+            GameObject _curGo1 = GameObject.Instantiate(_curGObj, _curGObj.transform.localPosition, _curGObj.transform.localRotation);
             _curGo1.transform.parent = _curBlock.transform;
 
             _curGo1.transform.localPosition = new Vector3(0, 0, 0.21f);

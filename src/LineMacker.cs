@@ -343,7 +343,7 @@ public class LineMacker : MonoBehaviour {
 			    if (lastBlock.block.tag == "Descent") {
 				    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeSimple),
 					    Vector3.Lerp (lastZonePosition, curZonePosition, 0.3277f),
-					    BungeeDescentQuaternion ()) as GameObject;
+					    BungeeDescentQuaternion ());
 				    curBungie.transform.position = new Vector3 (curBungie.transform.position.x, curBungie.transform.position.y - 0.53f,
 					    curBungie.transform.position.z);
 				    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
@@ -353,14 +353,14 @@ public class LineMacker : MonoBehaviour {
 			    {
 				    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeDescent_1),
 					    Vector3.Lerp (lastZonePosition, curZonePosition, 0.3277f),
-					    Quaternion.Euler (0f, _blockClass.block.transform.localEulerAngles.z, 0f)) as GameObject;
+					    Quaternion.Euler (0f, _blockClass.block.transform.localEulerAngles.z, 0f));
 				    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
 				    curColorPoint.ListBungParent.Add (parent.bungeParent);
 			    }  else 
 			    {
 				    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeClimb_1),
 					    new Vector3 (curZonePosition.x, curZonePosition.y, curZonePosition.z),
-					    Quaternion.Euler (0f, _blockClass.block.transform.localEulerAngles.z, 0f)) as GameObject;
+					    Quaternion.Euler (0f, _blockClass.block.transform.localEulerAngles.z, 0f));
 				    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
 				    curColorPoint.ListBungParent.Add (parent.bungeParent);
 			    }
@@ -370,21 +370,21 @@ public class LineMacker : MonoBehaviour {
 			    {
 				    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeClimb_2),
 					    new Vector3 (lastZonePosition.x, lastZonePosition.y, lastZonePosition.z),
-					    Quaternion.Euler (0f, lastBlock.block.transform.localEulerAngles.z, 0f)) as GameObject;
+					    Quaternion.Euler (0f, lastBlock.block.transform.localEulerAngles.z, 0f));
 				    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
 				    curColorPoint.ListBungParent.Add (parent.bungeParent);
 			    } else 
 			    {
 				    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeDescent_2),
 					    new Vector3 (lastZonePosition.x, lastZonePosition.y, lastZonePosition.z),
-					    Quaternion.Euler (0f, lastBlock.block.transform.localEulerAngles.z, 0f)) as GameObject;
+					    Quaternion.Euler (0f, lastBlock.block.transform.localEulerAngles.z, 0f));
 				    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
 				    curColorPoint.ListBungParent.Add (parent.bungeParent);
 			    }
 
 		    } else if (lastZonePosition != curZonePosition) {
 			    curBungie = Instantiate (BungeePrefabs (ListBungeePrefabs.bungeeSimple),
-				    Vector3.Lerp (lastZonePosition, curZonePosition, 0.3277f), ParticleQuaternion ()) as GameObject;
+				    Vector3.Lerp (lastZonePosition, curZonePosition, 0.3277f), ParticleQuaternion ());
 			    bungeeParent parent = curBungie.GetComponent<bungeeParent> ();
 			    curColorPoint.ListBungParent.Add (parent.bungeParent);
 		    }

@@ -93,30 +93,30 @@ public class MenuCore : MonoBehaviour
 
 	public void SwitchMenuAnim()
 	{
-		switch ((int)curActiveMenu) 
+		switch (curActiveMenu) 
 		{
 
-		case (int)ActivateMenu.StartMenu:
+		case ActivateMenu.StartMenu:
 			Application.Quit ();
 			break;
 		
-		case (int)ActivateMenu.SettingsMenu:
+		case ActivateMenu.SettingsMenu:
 			OpentMainMenu ();
 			break;
 		
-		case (int)ActivateMenu.ThemeMenu:
+		case ActivateMenu.ThemeMenu:
 			OpenSettingsMenu ();
 			break;
 		
-		case (int)ActivateMenu.PackMenu:
+		case ActivateMenu.PackMenu:
 			OpentMainMenu ();
 			break;
 		
-		case (int)ActivateMenu.LevelMenu:
+		case ActivateMenu.LevelMenu:
 			OpenPacksMenu ();
 			break;
 
-		case (int)ActivateMenu.GamePlayMenu:
+		case ActivateMenu.GamePlayMenu:
 			BackFromeGamePlay ();
 			break;
 		}
