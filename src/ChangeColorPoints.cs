@@ -40,9 +40,8 @@ public class ChangeColorPoints {
     public void NextBridge() {
         foreach (GameObject bridge in test._test.class_changeColorPoints.ListBridge) {
             if (!bridge.activeSelf) {
-                GameObject curBridg = bridge;
-                curBridg.SetActive(true);
-                curBridg.transform.position = new Vector3(LineMacker.line_Macker._blockClass.block.transform.position.x, LineMacker.line_Macker._blockClass.block.transform.position.y + 5.2f, LineMacker.line_Macker._blockClass.block.transform.position.z);
+                bridge.SetActive(true);
+                bridge.transform.position = new Vector3(LineMacker.line_Macker._blockClass.block.transform.position.x, LineMacker.line_Macker._blockClass.block.transform.position.y + 5.2f, LineMacker.line_Macker._blockClass.block.transform.position.z);
                 break;
             }
         }

@@ -9,21 +9,17 @@ public class LevelInst {
 
     public void ColorPointDictionary() {
 
-        int tmp = 1;
-
         for (int i = 0; i < 12; i++) {
 
             ColorPoint colorPoint = new ColorPoint();
 
-            test._test.Dictin_ColorPoints.Add(tmp.ToString(), colorPoint);
-            tmp += 1;               
+            test._test.Dictin_ColorPoints.Add((i + 1).ToString(), colorPoint);
         }
 
     }
 
     public void PlatformZonesAddTooList(string _PlatformNumber) {
         int key = -1;
-        int j = -1;
 
         string pathForPlatform = "Level/LVL_" + _PlatformNumber;
         GameObject Platform = Resources.Load(pathForPlatform) as GameObject;
@@ -33,7 +29,7 @@ public class LevelInst {
             Block tmp_bl = new Block();
             test._test.Dictin_Blocks.Add(key.ToString(), tmp_bl);
             tmp_bl.block = curPlatformZone.gameObject;
-            tmp_bl.MyNumber = j;
+            tmp_bl.MyNumber = key;
 
             if (tmp_bl.block.GetComponent<MeshCollider>() != null) {
                 tmp_bl.block.GetComponent<MeshCollider>().enabled = false;
@@ -50,7 +46,6 @@ public class LevelInst {
             }
             
             key += 1;
-            j += 1;
         } 
 
         test._test._platform = test._test.Dictin_Blocks["-1"].block;
@@ -60,14 +55,12 @@ public class LevelInst {
 
     public bool ChekRUles(Block _block, Block _curBlock) {
         //разные
-        Block curHexa = _block;
-        Block otherHexa = _curBlock;
         Vector3 curVec = _block.block.transform.localPosition - _curBlock.block.transform.localPosition;
         float magnitude = curVec.magnitude;
-        if (curHexa == otherHexa) {//возвращаем нет, если они одинаковые
+        if (_block == _curBlock) {//возвращаем нет, если они одинаковые
             return true;
         }
-        else if(curHexa.Dictin_BesidesBlocks.Count == 4){//возвращаем нет, если их уже 4
+        else if(_block.Dictin_BesidesBlocks.Count == 4){//возвращаем нет, если их уже 4
             return true;
         }
         else if(magnitude < 2.8) {//возвращаем нет, если они кулизятся друг с другом.

@@ -187,11 +187,9 @@ public class LineMacker : MonoBehaviour {
 	    //Соединение блоков, условия
 	    public bool PositionLineMacker (Block _Block, Block _lastBlock)
 	    {
-		   Block myLastBlock = _lastBlock;
-		   Block mycurBlock = _Block;
-		   foreach (KeyValuePair<int, Block> kvp in myLastBlock.Dictin_BesidesBlocks) {
+		   foreach (KeyValuePair<int, Block> kvp in _lastBlock.Dictin_BesidesBlocks) {
 			   Block curBlock = kvp.Value;
-			   if (mycurBlock == curBlock) {
+			   if (_Block == curBlock) {
 				   RotateBangee (kvp.Key);
 				   return true;
 			   }
@@ -561,8 +559,7 @@ public class LineMacker : MonoBehaviour {
 				}
 			}
 		} else {
-			Block curBlock = _colorPoint._DictinBlocks [_Block.MyKey];
-			return curBlock;
+			return _colorPoint._DictinBlocks [_Block.MyKey];
 		}
 
 			return null;
@@ -571,11 +568,9 @@ public class LineMacker : MonoBehaviour {
 		public int FindKey (Block _Block, ColorPoint _colorPoint)
 		{
 			if (_Block.block.tag == "Bridge") {
-				int keyInDictin = _colorPoint._DictinBlocks.Count - 2;
-				return keyInDictin;
+				return _colorPoint._DictinBlocks.Count - 2;
 			}
-			int thisKey = _Block.MyKey;
-			return thisKey;
+			return _Block.MyKey;
 		}
 
 
@@ -614,9 +609,7 @@ public class LineMacker : MonoBehaviour {
 	    {
 		    MenuCore._Menu_core._audio.DestroyLineSound ();
 		    StopAllCoroutines ();
-		    int numb = 0;
-		    numb = block.NumberOfColor;
-		    ColorPoint curPoint = FindCurColorPoint (numb);
+		    ColorPoint curPoint = FindCurColorPoint (block.NumberOfColor);
 		    foreach (KeyValuePair<int, Block> kvp in curPoint._DictinBlocks) {
 			    Block blocksInMas = kvp.Value;
 			    if (block != blocksInMas) {
@@ -656,8 +649,7 @@ public class LineMacker : MonoBehaviour {
 
 	    public void LastPointAdd (Block _lastBl)
 	    {
-		    Block lastBlock = _lastBl;
-		    ColorPoint curPoint = FindCurColorPoint (lastBlock.NumberOfColor);
+		    ColorPoint curPoint = FindCurColorPoint (_lastBl.NumberOfColor);
 		    if (_blockClass.NumberOfColor != curNumberLine) {
 			    return;
 		    }
@@ -667,7 +659,7 @@ public class LineMacker : MonoBehaviour {
 			    return;
 		    }
 		    InstantiateLines ();
-		    RemoveWasteBungeeSprites (curPoint, lastBlock);
+		    RemoveWasteBungeeSprites (curPoint, _lastBl);
 		    FinishLineAnimation ();
 		    _blockClass.PointScript.StartPointAnim ();
 	    }

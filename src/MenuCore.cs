@@ -181,8 +181,7 @@ public class MenuCore : MonoBehaviour
 			string curPackName = CurPack.name;
 			string curPrefsString = PlayerPrefs.GetString (curPackName);
 			string[] coutner = curPrefsString.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-			string ToText = coutner.Length.ToString ();
-			curText.text = ToText + "/120";
+			curText.text = coutner.Length.ToString () + "/120";
 			curCounter++;
 		}
 	}
@@ -354,8 +353,7 @@ public class MenuCore : MonoBehaviour
 		{
 			Image curStarImage = ListStarsImage [CounterForList];
 			StarsParametr Param = new StarsParametr ();
-			float curPercent = 33;
-			curPercent = (_percent - 33 * (CounterForList));
+			float curPercent = (_percent - 33 * (CounterForList));
 			curPercent = (curPercent / 33);
 			if (curPercent < 0)
 			{

@@ -47,8 +47,7 @@ public class WinGameScript : MonoBehaviour {
             foreach (RectTransform _t in ListButtons)
             {
 
-                Vector3 _v = _t.localPosition;
-                ListStatickVector.Add(_v);
+                ListStatickVector.Add(_t.localPosition);
 
             }
 
@@ -182,9 +181,7 @@ public class WinGameScript : MonoBehaviour {
     public bool ChekPercent()
     {
 
-        int _p = MenuCore._Menu_core.winGamePercent;
-
-        if (_p >= 100) {
+        if (MenuCore._Menu_core.winGamePercent >= 100) {
 
             return true;
 
@@ -206,8 +203,7 @@ public class WinGameScript : MonoBehaviour {
         for (int i = ListButtons.Count - 1; i > 0; i--)
         {
 
-            Vector3 _v = ListStatickVector[i - 1];
-            ListButtons[i].localPosition = _v;
+            ListButtons[i].localPosition = ListStatickVector[i - 1];
 
         }
 
@@ -222,8 +218,7 @@ public class WinGameScript : MonoBehaviour {
         for (int i = 0; i < ListStatickVector.Count; i++)
         {
 
-            Vector3 _v = ListStatickVector[i];
-            ListButtons[i].localPosition = _v;
+            ListButtons[i].localPosition = ListStatickVector[i];
 
         }
 
