@@ -52,10 +52,10 @@ public class ChangeColorPoints {
             curCountLockedZone = 0;
         }
 
-        GameObject curPos = ListLockedZones[curCountLockedZone];
+        GameObject curLockedZone = ListLockedZones[curCountLockedZone];
         
-       curPos.SetActive(true);
-       curPos.transform.position = new Vector3(LineMacker.line_Macker._blockClass.block.transform.position.x, LineMacker.line_Macker._blockClass.block.transform.position.y + 5.2f, LineMacker.line_Macker._blockClass.block.transform.position.z);
+       curLockedZone.SetActive(true);
+       curLockedZone.transform.position = new Vector3(LineMacker.line_Macker._blockClass.block.transform.position.x, LineMacker.line_Macker._blockClass.block.transform.position.y + 5.2f, LineMacker.line_Macker._blockClass.block.transform.position.z);
         curCountLockedZone += 1;
     }
 

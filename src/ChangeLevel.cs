@@ -70,15 +70,15 @@ public class ChangeLevel : MonoBehaviour {
 
 		string[] Words = nameText.Split('_');
 
-		string PuckName = string.Empty;
+		string packName = string.Empty;
 
-		foreach (string comond in Words) {
+		foreach (string word in Words) {
 
-			PuckName += comond + " ";
+			packName += word + " ";
 
 		}
 
-		return PuckName;
+		return packName;
 
 	}
 

@@ -22,27 +22,27 @@ public class LevelInst {
         int key = -1;
 
         string pathForPlatform = "Level/LVL_" + _PlatformNumber;
-        GameObject Platform = Resources.Load(pathForPlatform) as GameObject;
-        test._test._platform = GameObject.Instantiate(Platform, new Vector3(Platform.transform.position.x, Platform.transform.position.y - 0.2f, Platform.transform.position.z), Platform.transform.localRotation);
+        GameObject platformPrefab = Resources.Load(pathForPlatform) as GameObject;
+        test._test._platform = GameObject.Instantiate(platformPrefab, new Vector3(platformPrefab.transform.position.x, platformPrefab.transform.position.y - 0.2f, platformPrefab.transform.position.z), platformPrefab.transform.localRotation);
 
         foreach(Transform curPlatformZone in test._test._platform.GetComponentsInChildren<Transform>()) {
-            Block tmp_bl = new Block();
-            test._test.Dictin_Blocks.Add(key.ToString(), tmp_bl);
-            tmp_bl.block = curPlatformZone.gameObject;
-            tmp_bl.MyNumber = key;
+            Block newBlock = new Block();
+            test._test.Dictin_Blocks.Add(key.ToString(), newBlock);
+            newBlock.block = curPlatformZone.gameObject;
+            newBlock.MyNumber = key;
 
-            if (tmp_bl.block.GetComponent<MeshCollider>() != null) {
-                tmp_bl.block.GetComponent<MeshCollider>().enabled = false;
-                tmp_bl.block.AddComponent<BoxCollider>().isTrigger = true;
-                tmp_bl.block.GetComponent<BoxCollider>().center = new Vector3(0,0,4.41f);
-                tmp_bl.block.GetComponent<BoxCollider>().size = new Vector3(1.6f, 1.6f, -0);
+            if (newBlock.block.GetComponent<MeshCollider>() != null) {
+                newBlock.block.GetComponent<MeshCollider>().enabled = false;
+                newBlock.block.AddComponent<BoxCollider>().isTrigger = true;
+                newBlock.block.GetComponent<BoxCollider>().center = new Vector3(0,0,4.41f);
+                newBlock.block.GetComponent<BoxCollider>().size = new Vector3(1.6f, 1.6f, -0);
 
-                tmp_bl.block.tag = "Descent";
+                newBlock.block.tag = "Descent";
             }
             else  if (key != -1) {
-                tmp_bl.block.AddComponent<BoxCollider>().isTrigger = true;
-                tmp_bl.block.GetComponent<BoxCollider>().center = new Vector3(0, 0, 5.1f);
-                tmp_bl.block.GetComponent<BoxCollider>().size = new Vector3(2.4f, 2.4f, -0);
+                newBlock.block.AddComponent<BoxCollider>().isTrigger = true;
+                newBlock.block.GetComponent<BoxCollider>().center = new Vector3(0, 0, 5.1f);
+                newBlock.block.GetComponent<BoxCollider>().size = new Vector3(2.4f, 2.4f, -0);
             }
             
             key += 1;
@@ -249,10 +249,10 @@ public class LevelInst {
 
                 if (_LockedZone) {
                     curClassBlock.LockedZone = true;
-                    GameObject curAdd = _changeColorPoints.ListLockedZones[countLockedZone];
+                    GameObject curLockedZone = _changeColorPoints.ListLockedZones[countLockedZone];
                     countLockedZone += 1;
-                    curAdd.SetActive(true);                       
-                    curAdd.transform.position = new Vector3(curBlock.transform.position.x, curBlock.transform.position.y + 4.2f, curBlock.transform.position.z);
+                    curLockedZone.SetActive(true);                       
+                    curLockedZone.transform.position = new Vector3(curBlock.transform.position.x, curBlock.transform.position.y + 4.2f, curBlock.transform.position.z);
                 }
 
                 if(curClassBlock.NumberOfColor > 0) {
@@ -277,14 +277,14 @@ public class LevelInst {
 
     public void LablesAdd(Block _block) {
 
-        GameObject _curBlock = _block.point;
+        GameObject _curPoint = _block.point;
         int colorNumber = _block.NumberOfColor - 1;
         GameObject _curGObj = test._test.ListLabels[colorNumber];
         GameObject _LabelIcon = MenuCore._Menu_core.ListLabeleOnOff[0];
 
         if (_LabelIcon.activeSelf) {
             GameObject _curGo1 = GameObject.Instantiate(_curGObj, _curGObj.transform.localPosition, _curGObj.transform.localRotation);
-            _curGo1.transform.parent = _curBlock.transform;
+            _curGo1.transform.parent = _curPoint.transform;
 
             _curGo1.transform.localPosition = new Vector3(0, 0, 0.21f);
             _curGo1.transform.localEulerAngles = new Vector3(0, 0, 90f);

@@ -523,8 +523,8 @@ public class MenuCore : MonoBehaviour
 	}
 	public void GetPlayerPrefsLable()
 	{
-		int curSoundChoice = PlayerPrefs.GetInt ("LableOnOff", 1);
-		if (curSoundChoice == 1)
+		int curLabelChoice = PlayerPrefs.GetInt ("LableOnOff", 1);
+		if (curLabelChoice == 1)
 		{
 			ListLabeleOnOff [0].SetActive (true);
 			ListLabeleOnOff [1].SetActive (false);
