@@ -209,9 +209,9 @@ public class ChangeLevel : MonoBehaviour {
 			yield return new WaitForSeconds(0.01f); curTime+=Time.deltaTime;
 		}
 
-		// Sets the curve's end value at 0.6 seconds, so the last frame step cannot leave the page
+		// Sets the curve's end value at MaxTimer, so the last frame step cannot leave the page
 		// short of its target.
-		myRawImageTr.localPosition = new Vector3(StartRawImagePosition.x + curPath.Evaluate(0.6f), StartRawImagePosition.y, StartRawImagePosition.z);
+		myRawImageTr.localPosition = new Vector3(StartRawImagePosition.x + curPath.Evaluate(MaxTimer), StartRawImagePosition.y, StartRawImagePosition.z);
 
 	}
 
